@@ -5,6 +5,7 @@ namespace Renraro.Connector.Solnevik
 {
   public enum SolnevikVersion
   {
+    Undefined,
     Solnevik914,
     Solnevik930,
     SolnevikSCC

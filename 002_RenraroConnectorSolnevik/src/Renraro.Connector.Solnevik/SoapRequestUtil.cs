@@ -1,7 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
-using Renraro.Connector.Solnevik.ServiceReference;
+using ServiceReference;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 

@@ -969,7 +969,7 @@ namespace Renraro.Connector.Solnevik
 
         string getWebSiteId(IList<XElement> parameters)
         {
-            string webSiteId = parameters.First(x => x.Name.LocalName == "WebsiteId").Value;
+            string webSiteId = parameters.FirstOrDefault(x => x.Name.LocalName == "WebsiteId")?.Value;
             return webSiteId;
         }
 

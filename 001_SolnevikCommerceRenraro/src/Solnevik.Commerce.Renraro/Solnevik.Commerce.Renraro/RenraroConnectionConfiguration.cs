@@ -142,7 +142,7 @@ namespace Solnevik.Commerce.Renraro
         [Display(Name = "Test Connection Mode", Description = "Solnevik tests regularly whether or not it has a connection to the " +
                                                                "Erp System. This setting allows you to control whether it should test " +
                                                                "connection Erp-system only or both connections to Erp-system and Renraro.")]
-        public TestConnectionMode TestConnectionMode { get; set; } = TestConnectionMode.Default;
+        public TestConnectionMode TestConnectionMode { get; set; } = TestConnectionMode.OnlyErp;
 
         /// <inheritdoc />
         [DisplayName("Test connection")]

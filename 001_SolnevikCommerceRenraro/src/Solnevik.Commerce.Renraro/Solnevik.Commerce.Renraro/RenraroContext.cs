@@ -53,15 +53,15 @@ namespace Solnevik.Commerce.Renraro
         /// </summary>
         public RenraroContext()
         {
-            RenraroInterface = new RenraroInterface(SolnevikVersion.v9_1,
+            RenraroInterface = new RenraroInterface(SolnevikVersion.Solnevik914,
                 (solnevikFileSystem, filename, message) =>
                 {
                     if (solnevikFileSystem != null && !String.IsNullOrEmpty(filename) && 
-                        (Configuration?.LogMode == LogMode.DebugToFile || Configuration?.LogMode == LogMode.DebugTextFileSortedByTime)) 
+                        (Configuration?.LogMode == LogMode.EnableLoggingToAddOnStorage || Configuration?.LogMode == LogMode.EnableLoggingToAddOnStorageDatePrefix)) 
                     {
                         lock (locker)
                         {
-                            var file = Configuration?.LogMode == LogMode.DebugToFile ? "_DEBUG_" + filename : "_DEBUG_" + DateTime.UtcNow.ToString("yyyy-MM-dd HH.mm.ss.fff") + "_" + filename;
+                            var file = Configuration?.LogMode == LogMode.EnableLoggingToAddOnStorage ? "_DEBUG_" + filename : "_DEBUG_" + DateTime.UtcNow.ToString("yyyy-MM-dd HH.mm.ss.fff") + "_" + filename;
 
                             try
                             {

@@ -42,7 +42,7 @@ namespace Renraro.Connector.Solnevik
 
         public static bool IsFixedExpression(string candidateFrom)
         {
-            return GetFixedFrom(candidateFrom) != FixedFrom.Unknown;
+            return GetFixedFrom(candidateFrom) != FixedFrom.None;
         }
 
         public static bool IsXPathExpression(string candidateFrom)

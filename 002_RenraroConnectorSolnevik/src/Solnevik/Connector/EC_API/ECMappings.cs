@@ -24,7 +24,7 @@ namespace Renraro.Connector.Solnevik
             var listDict = channelDictionary[channelName];
             foreach (var entity in Enum.GetValues(typeof(ECEntity)).Cast<ECEntity>())
             {
-                if (entity != ECEntity.EmptyEntity)
+                if (entity != ECEntity.None)
                 {
                     listDict.Add(entity, new List<ECMapping>());
                     var mappingElements = thisChannelElement.XPathSelectElements($"{entity}/Mappings/Mapping");

@@ -63,7 +63,7 @@ namespace Renraro.Connector.Solnevik
         private bool isLoggingEnabled()
         {
             LogMode logMode = renraroInterface.Configuration.LogMode;
-            return logMode != LogMode.None;
+            return logMode != LogMode.DisableLogging;
         }
 
         public delegate void DebugLogOverrideDelegate(ISolnevikFileSystem solnevikFileSystem, string fileName, string message);

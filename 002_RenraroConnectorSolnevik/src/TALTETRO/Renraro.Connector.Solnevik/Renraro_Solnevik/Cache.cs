@@ -217,7 +217,7 @@ namespace Renraro.Connector.Solnevik {
       var elements = new List<XElement>() {
         new XElement(SolnevikSettingName.DefaultCultureId.ToString(), defaultSolnevikCultureId)
       };
-      var settingNames = Enum.GetValues(typeof(SolnevikSettingName)).Cast<SolnevikSettingName>().Where(s => s != SolnevikSettingName.Unknown).ToList();
+      var settingNames = Enum.GetValues(typeof(SolnevikSettingName)).Cast<SolnevikSettingName>().Where(s => s != SolnevikSettingName.None).ToList();
       foreach (var solnevikSetting in settingNames) {
         if (!elements.Any(x => x.Name.LocalName == solnevikSetting.ToString())) {
           throw new Exception(string.Format("The Solnevik Setting '{0}' is not initialized by InitializeSolnevikSettingsFromTest!", solnevikSetting));

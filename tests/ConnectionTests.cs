@@ -1,0 +1,140 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using System.Xml.XPath;
+using Renraro.Connector.Solnevik;
+using Xunit;
+
+namespace Tests
+{
+    public class ConnectionTests
+    {
+        [Fact]
+        public void Relay_DisabledOrUnconfiguredOrUnhandled_GoesToErpUntouched()
+        {
+            using var h = new Harness();
+            var erpProducts = h.Erp("GetProducts", Harness.IdFilter("P1"));
+
+            h.Configure(("Enabled", "false"));
+            Assert.Equal(erpProducts.ToString(), h.Request("GetProducts", "Default", Harness.IdFilter("P1")).ToString());
+
+            h.Configure(("Enabled", "true"), ("WebServiceUrl", ""));
+            Assert.Equal(erpProducts.ToString(), h.Request("GetProducts", "Default", Harness.IdFilter("P1")).ToString());
+
+            h.Configure(("WebServiceUrl", h.Url));
+            var customerFields = h.Request("GetEntityFields", "Default", new XElement("Table", "Customer"));
+            Assert.Equal(h.Erp("GetEntityFields", new XElement("Table", "Customer")).ToString(), customerFields.ToString());
+        }
+
+        [Fact]
+        public void TestConnection_OkOnlyWhenErpAndRenraroAnswer()
+        {
+            using var h = new Harness();
+            h.Configure(("TestConnectionMode", "BothErpAndRenraro"));
+            Assert.Equal("OK", h.Request("TestConnection", "Default").XPathSelectElement("/Response/Result/TestConnection").Value);
+
+            h.Edit(h.ErpData, "<TestConnection>OK", "<TestConnection>DOWN");
+            var erpDown = h.Request("TestConnection", "Default");
+            Assert.Equal("FAILED", erpDown.XPathSelectElement("/Response/Result/TestConnection").Value);
+            Assert.Contains("DOWN", erpDown.XPathSelectElement("/Response/Errors/Error").Value);
+
+            h.Edit(h.ErpData, "<TestConnection>DOWN", "<TestConnection>OK");
+            h.Renraro.Dispose();
+            var renraroDown = h.Request("TestConnection", "Default");
+            Assert.Equal("FAILED", renraroDown.XPathSelectElement("/Response/Result/TestConnection").Value);
+            Assert.Contains("Error calling Renraro ECommerce Api", renraroDown.XPathSelectElement("/Response/Errors/Error").Value);
+
+            h.Configure(("TestConnectionMode", "OnlyErp"));
+            Assert.Equal("OK", h.Request("TestConnection", "Default").XPathSelectElement("/Response/Result/TestConnection").Value);
+        }
+
+        [Fact]
+        public void GetSettings_ErpAnswerComesBackAndItsCultureIsUsed()
+        {
+            using var h = new Harness();
+            h.Edit(h.ErpData, "1033", "1030");
+            var settings = h.Request("GetSettings", "Default");
+            Assert.Equal(h.Erp("GetSettings").ToString(), settings.ToString());
+            Assert.Equal("1030", h.Host.Context.RenraroInterface.Cache.GetSolnevikDefaultCultureId("Default", SolnevikDefaultCultureKind.ValueFormatting));
+        }
+
+        [Fact]
+        public void Configuration_AnswersFromRenraroAndNamesItsErrors()
+        {
+            using var h = new Harness();
+            Assert.NotNull(h.Request("GetConfiguration", "Default").XPathSelectElement("/Response/Result/Channel[@name='Default']/Product/Mappings/Mapping[OutputKind='KeyField']"));
+            Assert.NotNull(h.Request("RefreshECApiConfiguration", "Default").XPathSelectElement("/Response/Result/Channel[@name='Default']/Settings"));
+
+            var stores = Assert.ThrowsAny<ConnectorException>(() => h.Request("GetSolnevikStores", "*"));
+            Assert.Contains("Pims.ECommerceApi.MissingLicenseToUseConnector", stores.Message);
+
+            var outlet = Assert.ThrowsAny<ConnectorBaseException>(() => h.Request("GetConfiguration", "Outlet"));
+            Assert.Equal("No channel named Outlet marked with ECommerceSystem 'Solnevik' found in Renraro.", outlet.Message);
+
+            var missing = Assert.ThrowsAny<System.Exception>(() => h.Request("GetConfiguration"));
+            Assert.Equal("CommerceMethod GetConfiguration must have a WebsiteId supplied (got: '(null)')", missing.Message);
+        }
+
+        [Fact]
+        public void ClearCacheForAllChannels_NextRequestReadsConfigurationAgain()
+        {
+            using var h = new Harness();
+            var cache = h.Host.Context.RenraroInterface.Cache;
+            h.Request("GetSettings", "Default");
+            Assert.Equal(800, cache.GetImageWidth("Default"));
+
+            h.Edit(h.RenraroData, "<Value>800</Value>", "<Value>640</Value>");
+            h.Request("GetSettings", "Default");
+            Assert.Equal(800, cache.GetImageWidth("Default"));
+
+            h.Host.Context.RenraroInterface.ClearCacheForAllChannels();
+            h.Request("GetSettings", "Default");
+            Assert.Equal(640, cache.GetImageWidth("Default"));
+        }
+
+        [Fact]
+        public void ConfigurationTestAndVersion_GiveStepsAndVersions()
+        {
+            using var h = new Harness();
+            string test = h.Host.Run(new XElement("Test"));
+            Assert.StartsWith("FAILED: Renraro Web Service: OK - ECommerce API available: OK - ECommerce API version: OK - License: : FAILED System.Exception: Missing license to use Solnevik Connector", test);
+            Assert.Equal($"Connector {VersionUtil.VersionAsString} / EC API 4.6.0 for Solnevik 9.1.4 - 9.2.x", h.Host.Run(new XElement("Version")));
+
+            h.Edit(h.RenraroData, "version=\"4.6.0\"", "version=\"4.5.9\"");
+            Assert.Contains("ECommerce API version: : FAILED System.Exception: ECommerce API must be at least version 4.5.52", h.Host.Run(new XElement("Test")));
+
+            h.Edit(h.RenraroData, "<Renraro ", "<Renraro user=\"admin\" password=\"secret\" ");
+            Assert.Contains("Renraro Web Service: : FAILED System.Exception: Service Authentication is enabled. Please specify user and password", h.Host.Run(new XElement("Test")));
+            h.Configure(("User", "admin"), ("Password", "wrong"));
+            Assert.Contains("Renraro Web Service: : FAILED System.Exception: Invalid user and/or password", h.Host.Run(new XElement("Test")));
+            h.Configure(("Password", "secret"));
+            Assert.Contains("Renraro Web Service: OK", h.Host.Run(new XElement("Test")));
+            Assert.EndsWith("EC API 4.5.9 for Solnevik 9.1.4 - 9.2.x", h.Host.Run(new XElement("Version")));
+        }
+
+        [Fact]
+        public void DebugLogging_GoesWhereLogModeSays()
+        {
+            using var h = new Harness();
+            h.Configure(("LogMode", "EnableLoggingToAddOnStorage"));
+            h.Request("GetSettings", "Default");
+            Assert.Contains("_DEBUG_05_GetSettings_01_ErpResult.xml", Directory.GetFiles(h.AddOnFolder).Select(Path.GetFileName));
+
+            h.Configure(("LogMode", "EnableLoggingToAddOnStorageDatePrefix"));
+            h.Request("GetSettings", "Default");
+            Assert.Contains(Directory.GetFiles(h.AddOnFolder).Select(Path.GetFileName), f => System.Text.RegularExpressions.Regex.IsMatch(f, @"^_DEBUG_\d{4}-\d\d-\d\d \d\d\.\d\d\.\d\d\.\d{3}_05_GetSettings_01_ErpResult\.xml$"));
+
+            Directory.Delete(h.AddOnFolder, true);
+            h.Configure(("LogMode", "EnableLogging"));
+            h.Request("GetSettings", "Default");
+            Assert.Contains("05_GetSettings_01_ErpResult.xml", h.Host.Api.LogWriter.ToString());
+            Assert.Empty(Directory.GetFiles(h.AddOnFolder));
+
+            h.Host.Api.LogWriter = new StringWriter();
+            h.Configure(("LogMode", "DisableLogging"));
+            h.Request("GetSettings", "Default");
+            Assert.Equal("", h.Host.Api.LogWriter.ToString());
+            Assert.Empty(Directory.GetFiles(h.AddOnFolder));
+        }
+    }
+}
