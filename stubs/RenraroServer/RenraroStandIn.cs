@@ -189,6 +189,8 @@ namespace RenraroServer
                     case "GetConfiguration":
                         result = channels().Select(c => new XElement("Channel", new XAttribute("name", (string)c.Attribute("name")), c.Elements()));
                         break;
+                    case "GetProducts" or "GetCategories" when !channels().Any():
+                        return error("Pims.ECommerceApi.UnknownChannel", $"No channel named '{values("Channel").FirstOrDefault()}'.");
                     case "GetProducts":
                         result = entities("Products", "Product", data.Element("Products")?.Elements("Product"));
                         break;
@@ -203,8 +205,7 @@ namespace RenraroServer
 
             private XElement entities(string listName, string entity, IEnumerable<XElement> items)
             {
-                var channel = channels().FirstOrDefault();
-                if (channel == null) return error("Pims.ECommerceApi.UnknownChannel", "No such channel.").Element("Error");
+                var channel = channels().First();
 
                 var keys = values("Keys");
                 DateTime? from = date("ModifiedFrom"), to = date("ModifiedTo");

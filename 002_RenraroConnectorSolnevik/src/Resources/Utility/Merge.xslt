@@ -1,0 +1,16 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- Shared by the Merge stylesheets: the primary (ERP) document is Primary.xml, the secondary (Renraro) document is Secondary.xml. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
+
+  <xsl:variable name="primary" select="document('Primary.xml')"/>
+  <xsl:variable name="secondary" select="document('Secondary.xml')"/>
+
+  <!-- The elements of both lists by their name: the secondary's where both have one, the primary's others first. -->
+  <xsl:template name="MergeByName">
+    <xsl:param name="primaryElements"/>
+    <xsl:param name="secondaryElements"/>
+    <xsl:copy-of select="$primaryElements[not(@name = $secondaryElements/@name)]"/>
+    <xsl:copy-of select="$secondaryElements"/>
+  </xsl:template>
+
+</xsl:stylesheet>
