@@ -31,23 +31,23 @@ namespace Renraro.Connector.Solnevik
             switch (commerceMethod)
             {
                 case CommerceMethod.GetVersion:
-                    return executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetVersion());
+                    return executeQuery(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetVersion());
 
                 case CommerceMethod.GetSolnevikStores:
-                    return executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetSolnevikStores());
+                    return executeQuery(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetSolnevikStores());
 
                 case CommerceMethod.GetConfiguration:
-                    return executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetConfiguration(channelNames, ECommerceSystem.Solnevik));
+                    return executeQuery(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetConfiguration(channelNames, ECommerceSystem.Solnevik));
 
                 case CommerceMethod.RefreshECApiConfiguration:
-                    return executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetConfiguration(channelNames, ECommerceSystem.Solnevik, RefreshKind.DoRefresh));
+                    return executeQuery(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetConfiguration(channelNames, ECommerceSystem.Solnevik, RefreshKind.DoRefresh));
 
                 case CommerceMethod.TestConnection:
-                    return executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, XmlBuilder.BuildPqlForTestConnection());
+                    return executeQuery(channelName, commerceMethod, solnevikFileSystem, XmlBuilder.BuildPqlForTestConnection());
 
                 case CommerceMethod.GetEntityFields:
                     return transform(channelName, commerceMethod, solnevikFileSystem, renraroFilter, null,
-                        executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetConfiguration(channelNames, ECommerceSystem.Solnevik)));
+                        executeQuery(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetConfiguration(channelNames, ECommerceSystem.Solnevik)));
 
                 case CommerceMethod.GetProducts:
                     if (renraroFilter.FromDateTime != null)
@@ -55,20 +55,20 @@ namespace Renraro.Connector.Solnevik
                         // Products modified in a span (GetNextUpdatedProductIds), sorted by the KeyField:
                         var keyMappings = cache.GetMappings(channelName, ECEntity.Product, m => m.IsKeyField);
                         return transform(channelName, CommerceMethod.GetNextUpdatedProductIds, solnevikFileSystem, renraroFilter, null,
-                            executeECApiMethod(channelName, CommerceMethod.GetNextUpdatedProductIds, solnevikFileSystem,
+                            executeQuery(channelName, CommerceMethod.GetNextUpdatedProductIds, solnevikFileSystem,
                                 ECApiMethodBuilder.BuildGetProductsModified(channelNames, renraroFilter.FromDateTime, renraroFilter.ToDateTime, keyMappings, renraroFilter.SortFieldName)));
                     }
                     return transform(channelName, commerceMethod, solnevikFileSystem, renraroFilter, null,
-                        executeECApiMethod(channelName, commerceMethod, solnevikFileSystem,
+                        executeQuery(channelName, commerceMethod, solnevikFileSystem,
                             ECApiMethodBuilder.BuildGetProducts(channelNames, renraroFilter.FilterIdList?.ToList(), excludeMappings: renraroFilter.LoadRelatedSKUs == true ? null : new List<string>() { "Variant.*" })));
 
                 case CommerceMethod.GetProductCategories:
                     return transform(channelName, commerceMethod, solnevikFileSystem, renraroFilter, null,
-                        executeECApiMethod(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetCategories(channelNames)));
+                        executeQuery(channelName, commerceMethod, solnevikFileSystem, ECApiMethodBuilder.BuildGetCategories(channelNames)));
 
                 case CommerceMethod.GetProductImages:
                     return transform(channelName, commerceMethod, solnevikFileSystem, renraroFilter, null,
-                        executeECApiMethod(channelName, commerceMethod, solnevikFileSystem,
+                        executeQuery(channelName, commerceMethod, solnevikFileSystem,
                             ECApiMethodBuilder.BuildGetProducts_FetchImages(channelNames, renraroFilter.FilterIdList?.ToList(), cache.GetMappings(channelName, ECEntity.Product, m => m.IsImage))));
 
                 case CommerceMethod.MergeEntityFieldsAndErpEntityFields:
@@ -80,10 +80,8 @@ namespace Renraro.Connector.Solnevik
                     return transform(channelName, commerceMethod, solnevikFileSystem, renraroFilter, xslFileProvider, new XDocument(new XElement("Merge")));
 
                 case CommerceMethod.GetProductImageFile:
-                    return getFile(channelName, commerceMethod, solnevikFileSystem, ((GetProductImageFileCommerceParameters)commerceParameters).SolnevikRequest, "ImageName", configuration);
-
                 case CommerceMethod.GetAttachmentFile:
-                    return getFile(channelName, commerceMethod, solnevikFileSystem, ((GetAttachmentFileCommerceParameters)commerceParameters).SolnevikRequest, "FileName", configuration);
+                    return getFile(channelName, commerceMethod, solnevikFileSystem, ((FileCommerceParameters)commerceParameters).SolnevikRequest, configuration);
 
                 case CommerceMethod.GetRenraroImageCache:
                     return cache.ImageCache_GetCacheContentAsXDocument(channelName, ((RenraroImageCacheCommerceParameters)commerceParameters).ProductIdList, configuration);
@@ -108,7 +106,7 @@ namespace Renraro.Connector.Solnevik
             }
         }
 
-        private XDocument executeECApiMethod(string channelName, CommerceMethod commerceMethod, ISolnevikFileSystem solnevikFileSystem, XDocument query)
+        private XDocument executeQuery(string channelName, CommerceMethod commerceMethod, ISolnevikFileSystem solnevikFileSystem, XDocument query)
         {
             this.renraroInterface.DebugUtil.DoLogForDebug(solnevikFileSystem, channelName, commerceMethod, DebugInfoType.ECommerceApiMethod, query);
 
@@ -148,8 +146,9 @@ namespace Renraro.Connector.Solnevik
         }
 
         // Image files (ImageName) from the Image Service, attachments (FileName) from the File Service:
-        private XDocument getFile(string channelName, CommerceMethod commerceMethod, ISolnevikFileSystem solnevikFileSystem, XDocument solnevikRequest, string nameParameter, IConnectorConfiguration configuration)
+        private XDocument getFile(string channelName, CommerceMethod commerceMethod, ISolnevikFileSystem solnevikFileSystem, XDocument solnevikRequest, IConnectorConfiguration configuration)
         {
+            string nameParameter = commerceMethod == CommerceMethod.GetProductImageFile ? "ImageName" : "FileName";
             string encodedFileName = SolnevikXDocumentHelper.GetParameterValue(solnevikRequest, nameParameter) ?? "";
             try
             {

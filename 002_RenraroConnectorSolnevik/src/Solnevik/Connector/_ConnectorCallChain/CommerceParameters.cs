@@ -27,23 +27,28 @@ namespace Renraro.Connector.Solnevik
         }
     }
 
-    public class GetProductImageFileCommerceParameters : CommerceParameters
+    // The Solnevik request of GetProductImageFile or GetAttachmentFile, with the file's name among its parameters:
+    public abstract class FileCommerceParameters : CommerceParameters
     {
         public XDocument SolnevikRequest;
 
-        public GetProductImageFileCommerceParameters(XDocument solnevikRequest)
+        protected FileCommerceParameters(XDocument solnevikRequest)
         {
             SolnevikRequest = solnevikRequest;
         }
     }
 
-    public class GetAttachmentFileCommerceParameters : CommerceParameters
+    public class GetProductImageFileCommerceParameters : FileCommerceParameters
     {
-        public XDocument SolnevikRequest;
-
-        public GetAttachmentFileCommerceParameters(XDocument solnevikRequest)
+        public GetProductImageFileCommerceParameters(XDocument solnevikRequest) : base(solnevikRequest)
         {
-            SolnevikRequest = solnevikRequest;
+        }
+    }
+
+    public class GetAttachmentFileCommerceParameters : FileCommerceParameters
+    {
+        public GetAttachmentFileCommerceParameters(XDocument solnevikRequest) : base(solnevikRequest)
+        {
         }
     }
 
