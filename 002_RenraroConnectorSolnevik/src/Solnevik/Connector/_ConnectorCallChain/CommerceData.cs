@@ -118,10 +118,11 @@ namespace Renraro.Connector.Solnevik
 
             this.renraroInterface.DebugUtil.DoLogForDebug(solnevikFileSystem, channelName, commerceMethod, DebugInfoType.ECommerceApiResult, result);
 
-            if (ECApiXDocumentHelper.GetErrorElementFromECApiResult(result) != null)
+            XElement error = ECApiXDocumentHelper.GetErrorElementFromECApiResult(result);
+            if (error != null)
             {
                 throw new ConnectorException(channelName, commerceMethod, "ECommerce API answered with the exception '" + ECApiXDocumentHelper.GetExceptionNameFromECApiResult(result) + "': " +
-                    ECApiXDocumentHelper.GetErrorElementFromECApiResult(result).Element("Message")?.Value);
+                    error.Element("Message")?.Value);
             }
 
             return result;
