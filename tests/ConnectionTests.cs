@@ -119,6 +119,8 @@ namespace Tests
             h.Configure(("LogMode", "EnableLoggingToAddOnStorage"));
             h.Request("GetSettings", "Default");
             Assert.Contains("_DEBUG_05_GetSettings_01_ErpResult.xml", Directory.GetFiles(h.AddOnFolder).Select(Path.GetFileName));
+            h.Request("RefreshECApiConfiguration", "Default");
+            Assert.Contains("refreshconfiguration=\"true\"", File.ReadAllText(Path.Combine(h.AddOnFolder, "_DEBUG_01_RefreshECApiConfiguration_02_ECommerceApiMethod.xml")));
 
             h.Configure(("LogMode", "EnableLoggingToAddOnStorageDatePrefix"));
             h.Request("GetSettings", "Default");

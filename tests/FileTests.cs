@@ -40,8 +40,8 @@ namespace Tests
             using var h = new Harness();
             h.Request("GetSettings", "Default");
             var images = h.Request("GetProductImages", "Default", Harness.IdFilter("P1", "P2"));
-            Assert.Equal(new[] { "P1|" + chairImage + ".jpg", "P1|7c9e6679-7425-40de-944b-e07fc1f90ae7.png" },
-                images.XPathSelectElements("/Response/Result/ProductImage").Select(i => i.XPathSelectElement("field[@name='ProductId']").Attribute("value").Value + "|" + i.XPathSelectElement("field[@name='ImageName']").Attribute("value").Value));
+            Assert.Equal(new[] { "P1||" + chairImage + ".jpg", "P1||7c9e6679-7425-40de-944b-e07fc1f90ae7.png", "P1|P1-RED|5a1d3c7e-2b4f-4e8a-9c6d-1f0e2d3c4b5a.jpg" },
+                images.XPathSelectElements("/Response/Result/ProductImage").Select(i => string.Join("|", i.Elements("field").Select(f => f.Attribute("value").Value))));
             Assert.Empty(h.Request("GetProductImages", "Default").XPathSelectElement("/Response/Result").Elements());
         }
 

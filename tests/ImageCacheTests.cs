@@ -118,16 +118,17 @@ namespace Tests
             using var h = new Harness();
             var library = new Library(h);
             library.Run("ClearRenraroImageCache", "*");
-            Assert.Equal(2, library.ProductImages().Length);
+            Assert.Equal(3, library.ProductImages().Length);
             library.FetchChairImage();
+            library.Run("GetProductImageFile", "Default", new XElement("ProductId", "P1"), new XElement("VariantId", "P1-RED"), new XElement("ImageName", "5a1d3c7e-2b4f-4e8a-9c6d-1f0e2d3c4b5a.jpg"));
             Assert.Equal(new[] { "7c9e6679-7425-40de-944b-e07fc1f90ae7.png" }, library.ProductImages());
             library.Run("PersistRenraroImageCache", "*");
 
             var file = Path.Combine(h.AddOnFolder, ConnectorConstants.ImageCacheFileName);
             File.WriteAllText(file, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file), "datetime=\"[^\"]*\"", "datetime=\"2020-01-01T00:00:00\""));
             Assert.Single(new Library(h, lifeTime: 0).ProductImages());
-            Assert.Equal(2, new Library(h, lifeTime: 24).ProductImages().Length);
-            Assert.Equal(2, new Library(h, enabled: false).ProductImages().Length);
+            Assert.Equal(3, new Library(h, lifeTime: 24).ProductImages().Length);
+            Assert.Equal(3, new Library(h, enabled: false).ProductImages().Length);
         }
     }
 }

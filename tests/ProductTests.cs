@@ -41,6 +41,7 @@ namespace Tests
             Assert.Equal(("Chair", "99.00", "Garden chair", "Renraro PIM"), (field(products, "P1", "Name"), field(products, "P1", "Price"), field(products, "P1", "Renraro_EnglishName"), field(products, "P1", "Renraro_Source")));
             Assert.Equal(("2.5", "5/31/2026", "1", "0"), (field(products, "P1", "Weight"), field(products, "P1", "Renraro_LaunchDate"), field(products, "P1", "Renraro_Outdoor"), field(products, "P2", "Renraro_Outdoor")));
             Assert.Null(field(products, "P1", "ImageUrl"));
+            Assert.Empty(products.XPathSelectElements("//Variant"));
 
             h.Edit(h.ErpData, "1033", "1030");
             h.Request("GetSettings", "Default");
@@ -53,6 +54,21 @@ namespace Tests
             Assert.Equal("31/05/2026", field(products, "P1", "Renraro_LaunchDate"));
             Assert.Equal(new[] { "3f2504e0-4f89-11d3-9a0c-0305e82c3301", "7c9e6679-7425-40de-944b-e07fc1f90ae7" },
                 products.XPathSelectElements("//field[@name='ImageUrl']").Select(f => f.Attribute("value").Value));
+        }
+
+        [Fact]
+        public void GetProducts_LoadRelatedSkus_ErpVariantsMergedWithRenraroVariants()
+        {
+            using var h = new Harness();
+            h.Edit(h.ErpData, "1033", "1030");
+            h.Edit(h.RenraroData, "<Feature name=\"VariantNo\">P1-BLUE", "<Feature name=\"VariantNo\">P1-GREEN");
+            h.Configure(("AddImageUrlsAsFieldsOnProduct", "true"));
+            h.Request("GetSettings", "Default");
+            var products = h.Request("GetProducts", "Default", Harness.IdFilter("P1"), new XElement("LoadRelatedSkus", "1"));
+            string variant(string id) => string.Join(" ", products.XPathSelectElements($"/Response/Result/Product/Variant[field[@name='Id']/@value='{id}']/field").Select(f => f.Attribute("name").Value + "=" + f.Attribute("value").Value));
+            Assert.Equal("Name=Chair, red Id=P1-RED Renraro_Colour=Red Weight=2,75 ImageUrl=5a1d3c7e-2b4f-4e8a-9c6d-1f0e2d3c4b5a", variant("P1-RED"));
+            Assert.Equal("Id=P1-BLUE Name=Chair, blue", variant("P1-BLUE"));
+            Assert.Equal(2, products.XPathSelectElements("//Variant").Count());
         }
 
         [Fact]

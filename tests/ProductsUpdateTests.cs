@@ -16,6 +16,7 @@ namespace Tests
         public void GetNextUpdatedProductIds_ModifiedInSpanInKeyOrderAfterLastProcessed()
         {
             using var h = new Harness();
+            h.Request("GetSettings", "Default");
             h.Edit(h.RenraroData, "<Feature name=\"ItemNo\">P1</Feature>", "<Feature name=\"ItemNo\">P4</Feature>");
             Assert.Equal("P2,P3,P4", updated(h, "", "2026-11-30T00:00:00", "2026-12-31T00:00:00"));
             Assert.Equal("P2,P3", updated(h, "", "2026-12-02T00:00:00", "2026-12-31T00:00:00"));

@@ -47,8 +47,12 @@ namespace Solnevik.Extensions
                     var ids = filter?.Elements("for").Where(f => (string)f.Attribute("field") == "Id").Elements("Equal").Select(e => e.Value).ToList();
                     var products = data.Element("Products").Elements("Product")
                         .Where(p => ids == null || ids.Count == 0 || ids.Contains((string)p.Elements("field").FirstOrDefault(f => (string)f.Attribute("name") == "Id")?.Attribute("value"))).ToList();
+                    if (parameter("LoadRelatedSkus") != "1")
+                    {
+                        products.Elements("Variant").Remove();
+                    }
                     result.Add(products);
-                    var known = data.Element("Products").Descendants("field").Select(f => (string)f.Attribute("name")).ToHashSet();
+                    var known = data.Element("Products").Elements("Product").Elements("field").Select(f => (string)f.Attribute("name")).ToHashSet();
                     var extraFields = parameters.FirstOrDefault(p => p.Name.LocalName == "ExtraFields")?.Elements("field").Select(f => (string)f.Attribute("name")) ?? Enumerable.Empty<string>();
                     errors.Add(extraFields.Where(f => !known.Contains(f)).Select(f => new XElement("Error", $"Field '{f}' is not a product field.")));
                     break;

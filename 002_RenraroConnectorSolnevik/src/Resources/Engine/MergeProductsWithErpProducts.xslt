@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- The ERP's products merged with Renraro's of the same Id: a field both have is Renraro's; a product Renraro lacks stays, saying why. -->
+<!-- The ERP's products and their variants merged with Renraro's of the same Id: a field both have is Renraro's; a product Renraro lacks stays, saying why. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:renraro="http://RenraroNamespace" exclude-result-prefixes="renraro">
   <xsl:include href="Merge.xslt"/>
   <xsl:output method="xml" indent="yes"/>
@@ -16,9 +16,8 @@
             <xsl:if test="not($renraroProduct)">
               <xsl:comment><xsl:value-of select="renraro:GetErrorMessageForWhyNoProduct($id)"/></xsl:comment>
             </xsl:if>
-            <xsl:call-template name="MergeByName">
-              <xsl:with-param name="primaryElements" select="field"/>
-              <xsl:with-param name="secondaryElements" select="$renraroProduct/field"/>
+            <xsl:call-template name="MergeFieldsAndVariants">
+              <xsl:with-param name="secondaryElement" select="$renraroProduct"/>
             </xsl:call-template>
           </Product>
         </xsl:for-each>

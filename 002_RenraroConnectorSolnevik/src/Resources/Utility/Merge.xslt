@@ -13,4 +13,21 @@
     <xsl:copy-of select="$secondaryElements"/>
   </xsl:template>
 
+  <!-- The fields of the current element merged by name with those of the secondary element, then each of its Variants with the secondary's Variant of the same Id. -->
+  <xsl:template name="MergeFieldsAndVariants">
+    <xsl:param name="secondaryElement"/>
+    <xsl:call-template name="MergeByName">
+      <xsl:with-param name="primaryElements" select="field"/>
+      <xsl:with-param name="secondaryElements" select="$secondaryElement/field"/>
+    </xsl:call-template>
+    <xsl:for-each select="Variant">
+      <xsl:variable name="id" select="string(field[@name = 'Id']/@value)"/>
+      <Variant>
+        <xsl:call-template name="MergeFieldsAndVariants">
+          <xsl:with-param name="secondaryElement" select="$secondaryElement/Variant[field[@name = 'Id']/@value = $id]"/>
+        </xsl:call-template>
+      </Variant>
+    </xsl:for-each>
+  </xsl:template>
+
 </xsl:stylesheet>

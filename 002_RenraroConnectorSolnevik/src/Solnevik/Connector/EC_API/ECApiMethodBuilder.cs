@@ -19,7 +19,7 @@ namespace Renraro.Connector.Solnevik
                     CreateXDeclaration(),
                     new XElement("Execute",
                         new XAttribute("method", eCommerceMethod),
-                        refreshKind == RefreshKind.DoNotRefresh ? new XAttribute("refreshconfiguration", true) : null,
+                        refreshKind == RefreshKind.DoRefresh ? new XAttribute("refreshconfiguration", true) : null,
                         new XAttribute("includetiming", "true"),
                         parameters != null && parameters.Count > 0 ?
                         parameters.Select(p => p.AsXElement())

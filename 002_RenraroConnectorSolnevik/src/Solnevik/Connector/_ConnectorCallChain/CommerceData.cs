@@ -69,7 +69,8 @@ namespace Renraro.Connector.Solnevik
                 case CommerceMethod.GetProductImages:
                     return transform(channelName, commerceMethod, solnevikFileSystem, renraroFilter, null,
                         executeQuery(channelName, commerceMethod, solnevikFileSystem,
-                            ECApiMethodBuilder.BuildGetProducts_FetchImages(channelNames, renraroFilter.FilterIdList?.ToList(), cache.GetMappings(channelName, ECEntity.Product, m => m.IsImage))));
+                            ECApiMethodBuilder.BuildGetProducts_FetchImages(channelNames, renraroFilter.FilterIdList?.ToList(),
+                                cache.GetMappings(channelName, ECEntity.Product, m => m.IsImage).Concat(cache.GetMappings(channelName, ECEntity.Variant, m => m.IsImage)).ToList())));
 
                 case CommerceMethod.MergeEntityFieldsAndErpEntityFields:
                 case CommerceMethod.MergeProductsWithErpProducts:
