@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Renraro.Connector.Solnevik;
+using Solnevik.Commerce.Renraro;
 using Xunit;
 
 namespace Tests
@@ -76,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ClearCacheForAllChannels_NextRequestReadsConfigurationAgain()
+        public async Task ClearCacheForAllChannels_NextRequestReadsConfigurationAgain()
         {
             using var h = new Harness();
             var cache = h.Host.Context.RenraroInterface.Cache;
@@ -90,6 +93,25 @@ namespace Tests
             h.Host.Context.RenraroInterface.ClearCacheForAllChannels();
             h.Request("GetSettings", "Default");
             Assert.Equal(640, cache.GetImageWidth("Default"));
+
+            // A request that comes while another reads the channel's configuration waits for it (the second one starts inside the first's reading):
+            Task<string> second = null;
+            RenraroInterface renraro = null;
+            var fileSystem = new SolnevikFileSystem(h.AddOnFolder);
+            string source(string id) => renraro.ExecuteRequest("GetProducts", new List<XElement> { new XElement("WebsiteId", "Default"), Harness.IdFilter(id) },
+                (method, p) => h.Host.Erp.Execute(method.ToString(), p), fileSystem, out _).XPathSelectElement("//field[@name='Renraro_Source']")?.Attribute("value").Value;
+            renraro = new RenraroInterface(SolnevikVersion.Solnevik914, (fs, file, message) => { }, message =>
+            {
+                if (second == null && message.StartsWith("Getting configuration from ECommerce API"))
+                {
+                    second = Task.Run(() => source("P2"));
+                    ((System.IAsyncResult)second).AsyncWaitHandle.WaitOne(1000);
+                }
+                return h.Host.Api.Profile(message);
+            }) { Configuration = h.Host.Context.Configuration };
+            renraro.ClearCacheForAllChannels();
+            Assert.Equal("Renraro PIM", source("P1"));
+            Assert.Equal("Renraro PIM", await second);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
+using Renraro.Connector.Solnevik;
 using Xunit;
 
 namespace Tests
@@ -43,6 +45,7 @@ namespace Tests
             Assert.Equal(new[] { "P1||" + chairImage + ".jpg", "P1||7c9e6679-7425-40de-944b-e07fc1f90ae7.png", "P1|P1-RED|5a1d3c7e-2b4f-4e8a-9c6d-1f0e2d3c4b5a.jpg" },
                 images.XPathSelectElements("/Response/Result/ProductImage").Select(i => string.Join("|", i.Elements("field").Select(f => f.Attribute("value").Value))));
             Assert.Empty(h.Request("GetProductImages", "Default").XPathSelectElement("/Response/Result").Elements());
+            Assert.DoesNotContain("IncludeMappings", ECApiMethodBuilder.BuildGetProducts_FetchImages(new List<string> { "Default" }).ToString());
         }
 
         [Fact]

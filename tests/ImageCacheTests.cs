@@ -98,6 +98,10 @@ namespace Tests
             File.WriteAllText(file, "not xml");
             Assert.Empty(new Library(h).Images());
             Assert.Contains(Directory.GetFiles(h.AddOnFolder), f => f.EndsWith(" Backup of " + ConnectorConstants.ImageCacheFileName) && File.ReadAllText(f) == "not xml");
+
+            // A document without an XML declaration is written as well:
+            XDocumentUtil.SaveXDocumentToFile(new XDocument(new XElement("Response")), file);
+            Assert.Equal("Response", XDocument.Load(file).Root.Name.LocalName);
         }
 
         [Fact]

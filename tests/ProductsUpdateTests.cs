@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml.Linq;
 using Renraro.Connector.Solnevik;
 using Xunit;
@@ -26,6 +27,7 @@ namespace Tests
             h.Edit(h.RenraroData, "<Name>SolnevikTimeDifference</Name><Value>0", "<Name>SolnevikTimeDifference</Name><Value>48");
             h.Configure(("RefreshConfigurationOnEveryCall", "true"));
             Assert.Equal("P3", updated(h, "", "2026-12-02T00:00:00", "2026-12-04T00:00:00"));
+            Assert.DoesNotContain("IncludeMappings", ECApiMethodBuilder.BuildGetProductsModified(new List<string> { "Default" }).ToString());
         }
 
         [Fact]
@@ -41,6 +43,7 @@ namespace Tests
             h.Edit(h.RenraroData, "<To>Id</To><OutputKind>KeyField</OutputKind>", "<To>Id</To><OutputKind>Field</OutputKind>");
             var error = Assert.Throws<ConnectorException>(() => updated(h, "", "2026-11-30T00:00:00", "2026-12-31T00:00:00"));
             Assert.Equal("Channel Default, CommerceMethod GetProducts: There is no KeyField defined! Such a mapping is necessary to run GetProducts.", error.Message);
+            Assert.Equal(("Default", CommerceMethod.GetProducts), (error.ChannelName, error.commerceMethod));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Renraro.Connector.Solnevik
     {
         public static string StringReplace(string s, string find, string replace)
         {
-            var result = Regex.Replace(s, Regex.Escape(find), replace, RegexOptions.IgnoreCase);
+            var result = Regex.Replace(s, Regex.Escape(find), m => replace, RegexOptions.IgnoreCase);
             return result;
         }
 

@@ -214,10 +214,13 @@ namespace Renraro.Connector.Solnevik
 			{
 				if (wex.Response != null)
 				{
-					System.Net.HttpWebResponse webResponse = wex.Response as System.Net.HttpWebResponse;
-					if (webResponse != null && webResponse.StatusCode == System.Net.HttpStatusCode.NotFound)
+					using (wex.Response)
 					{
-						return true;
+						System.Net.HttpWebResponse webResponse = wex.Response as System.Net.HttpWebResponse;
+						if (webResponse != null && webResponse.StatusCode == System.Net.HttpStatusCode.NotFound)
+						{
+							return true;
+						}
 					}
 				}
 			}

@@ -10,7 +10,10 @@ namespace Renraro.Connector.Solnevik
 	{
 		public static void SaveXDocumentToFile(XDocument xDocument, string fullFilePath)
 		{
-			xDocument.Declaration.Standalone = null;
+			if (xDocument.Declaration != null)
+			{
+				xDocument.Declaration.Standalone = null;
+			}
 			var settings = new XmlWriterSettings()
 			{
 				Encoding = new UTF8Encoding(encoderShouldEmitUTF8Identifier: false),

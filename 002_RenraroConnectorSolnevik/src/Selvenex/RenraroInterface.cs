@@ -31,6 +31,8 @@ namespace Renraro.Connector.Solnevik
         private bool initializing = false;
         private List<string> channelsInitialized = new List<string>();
 
+        private Object channelsInitializeLock = new object();
+
         private bool imageCacheInitialized = false;
 
         private Object imageCacheInitializeLock = new object();
@@ -709,81 +711,85 @@ namespace Renraro.Connector.Solnevik
 
         private void refreshConfigurationIfNeeded(CommerceMethod commerceMethod, ISolnevikFileSystem solnevikFileSystem, string channelName)
         {
-
-            if (this.initializing)
-            {
-                // Already initializing: don't refresh configuration again and don't even enter using-block!
-            }
-            else
+            // One thread at a time: another thread waits here until the configuration is read; the flag only skips this thread's own nested calls.
+            lock (this.channelsInitializeLock)
             {
 
-                // Any CommerceMethod with "ALL" designated webSiteId?
-                if (channelName == ConnectorConstants.AllChannelsDesignator
-                    || String.IsNullOrEmpty(channelName))
+                if (this.initializing)
                 {
-                    if (!ConnectorConstants.CommerceMethodsThatMayUseAllChannelsDesignator.Contains(commerceMethod))
-                    {
-                        throw new Exception($"CommerceMethod {commerceMethod} must have a WebsiteId supplied (got: '{channelName ?? "(null)"}')");
-                    }
+                    // Already initializing: don't refresh configuration again and don't even enter using-block!
                 }
                 else
                 {
-                    var reasonsToRefreshECApi = getReasonsToRefreshECApi(commerceMethod);
 
-                    string reasonsConcatenated = String.Join(", ", reasonsToRefreshECApi);
-
-                    bool channelIsInitialized = channelsInitialized.Contains(channelName);
-
-                    if (!channelIsInitialized || (reasonsToRefreshECApi.Count > 0))
+                    // Any CommerceMethod with "ALL" designated webSiteId?
+                    if (channelName == ConnectorConstants.AllChannelsDesignator
+                        || String.IsNullOrEmpty(channelName))
                     {
-                        using (profile("Getting Connector configuration for WebsiteId " + channelName + " (reason: " + (!channelIsInitialized ? "Channel not initialized" : reasonsConcatenated) + ")"))
+                        if (!ConnectorConstants.CommerceMethodsThatMayUseAllChannelsDesignator.Contains(commerceMethod))
                         {
+                            throw new Exception($"CommerceMethod {commerceMethod} must have a WebsiteId supplied (got: '{channelName ?? "(null)"}')");
+                        }
+                    }
+                    else
+                    {
+                        var reasonsToRefreshECApi = getReasonsToRefreshECApi(commerceMethod);
 
-                            this.initializing = true;
+                        string reasonsConcatenated = String.Join(", ", reasonsToRefreshECApi);
 
-                            try
+                        bool channelIsInitialized = channelsInitialized.Contains(channelName);
+
+                        if (!channelIsInitialized || (reasonsToRefreshECApi.Count > 0))
+                        {
+                            using (profile("Getting Connector configuration for WebsiteId " + channelName + " (reason: " + (!channelIsInitialized ? "Channel not initialized" : reasonsConcatenated) + ")"))
                             {
 
-                                // First of all, get version:
+                                this.initializing = true;
 
-                                this.updateVersionOfECApi(CommerceMethod.GetVersion, solnevikFileSystem);
-
-                                // Refresh ECApi config?
-                                if (reasonsToRefreshECApi.Count > 0)
-                                {
-                                    using (profile("Refreshing ECommerce API for channel " + channelName + " (reasons: " + reasonsConcatenated + ")"))
-                                    {
-                                        this.refreshECApiConfiguration(CommerceMethod.RefreshECApiConfiguration, solnevikFileSystem, channelName);
-                                    }
-                                }
-
-                                // Now, get configuration from ECApi and update internal structures with it:
-
-                                using (profile("Getting configuration from ECommerce API and update internal cache"))
+                                try
                                 {
 
-                                    var result = getConfiguration(CommerceMethod.GetConfiguration, solnevikFileSystem, new List<XElement>()
-                                    {
-                                        new XElement("WebsiteId", channelName) // Name!
-                                    });
+                                    // First of all, get version:
 
-                                    if (result.XPathSelectElement($"/Response/Result/Channel[@name='{channelName}']") == null)
-                                    { 
-                                        throw new ConnectorBaseException($"No channel named {channelName} marked with ECommerceSystem '{ECommerceSystem.Solnevik}' found in Renraro.");
+                                    this.updateVersionOfECApi(CommerceMethod.GetVersion, solnevikFileSystem);
+
+                                    // Refresh ECApi config?
+                                    if (reasonsToRefreshECApi.Count > 0)
+                                    {
+                                        using (profile("Refreshing ECommerce API for channel " + channelName + " (reasons: " + reasonsConcatenated + ")"))
+                                        {
+                                            this.refreshECApiConfiguration(CommerceMethod.RefreshECApiConfiguration, solnevikFileSystem, channelName);
+                                        }
                                     }
 
-                                    this.Cache.AddOrUpdateChannelDependentElement(CacheItemType.GetConfiguration, channelName, result);
-                                }
+                                    // Now, get configuration from ECApi and update internal structures with it:
 
-                                if (!channelsInitialized.Contains(channelName))
+                                    using (profile("Getting configuration from ECommerce API and update internal cache"))
+                                    {
+
+                                        var result = getConfiguration(CommerceMethod.GetConfiguration, solnevikFileSystem, new List<XElement>()
+                                        {
+                                            new XElement("WebsiteId", channelName) // Name!
+                                        });
+
+                                        if (result.XPathSelectElement($"/Response/Result/Channel[@name='{channelName}']") == null)
+                                        { 
+                                            throw new ConnectorBaseException($"No channel named {channelName} marked with ECommerceSystem '{ECommerceSystem.Solnevik}' found in Renraro.");
+                                        }
+
+                                        this.Cache.AddOrUpdateChannelDependentElement(CacheItemType.GetConfiguration, channelName, result);
+                                    }
+
+                                    if (!channelsInitialized.Contains(channelName))
+                                    {
+                                        channelsInitialized.Add(channelName);
+                                    }
+
+                                }
+                                finally
                                 {
-                                    channelsInitialized.Add(channelName);
+                                    this.initializing = false;
                                 }
-
-                            }
-                            finally
-                            {
-                                this.initializing = false;
                             }
                         }
                     }
@@ -814,8 +820,11 @@ namespace Renraro.Connector.Solnevik
         // Make sure we try to refresh ECApi configuration and all params.
         public void ClearCacheForAllChannels()
         {
-            this.channelsInitialized.Clear();
-            this.Cache.ClearForAllChannels();
+            lock (this.channelsInitializeLock)
+            {
+                this.channelsInitialized.Clear();
+                this.Cache.ClearForAllChannels();
+            }
         }
 
         private void doHandleImageCache(ExecuteParameters ep)

@@ -32,9 +32,11 @@ namespace Renraro.Connector.Solnevik
             foreach (string resourceName in resourceNames)
             {
                 string fileName = resourceName.Substring(pathInResource.Length + 1);
-                Stream stream = assembly.GetManifestResourceStream(resourceName);
-                XDocument xDocument = XDocument.Load(stream);
-                callPerFileRead(fileName, xDocument);
+                using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+                {
+                    XDocument xDocument = XDocument.Load(stream);
+                    callPerFileRead(fileName, xDocument);
+                }
             }
         }
 

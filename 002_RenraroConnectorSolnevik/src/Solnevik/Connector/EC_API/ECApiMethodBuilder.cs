@@ -93,7 +93,7 @@ namespace Renraro.Connector.Solnevik
             List<ECApiParameter> parameters = createParameterListForChannels(channelNames);
             addListOfStringsToParameters("Keys", keys, parameters);
             addStringToParameters("IncludeModificationDates", "true", parameters);
-            addListOfStringsToParameters("IncludeMappings", imageMappings.Select(m => m.To).ToList(), parameters);
+            addListOfStringsToParameters("IncludeMappings", imageMappings?.Select(m => m.To).ToList(), parameters);
 
             if (forceBinaryOutputKind != null)
             {
@@ -105,7 +105,7 @@ namespace Renraro.Connector.Solnevik
         public static XDocument BuildGetProductsModified(List<string> channelNames = null, DateTime? modifiedFrom = null, DateTime? modifiedTo = null, List<ECMapping> includeMappings = null, string orderByFieldName = null, RefreshKind refreshKind = RefreshKind.DoNotRefresh)
         {
             List<ECApiParameter> parameters = createParameterListForChannels(channelNames);
-            addListOfStringsToParameters("IncludeMappings", includeMappings.Select(m => m.To).ToList(), parameters);
+            addListOfStringsToParameters("IncludeMappings", includeMappings?.Select(m => m.To).ToList(), parameters);
             addStringToParameters("ExcludeMappings", "Variant.*", parameters);
             addDateToParameters("ModifiedFrom", modifiedFrom, parameters);
             addDateToParameters("ModifiedTo", modifiedTo, parameters);

@@ -38,8 +38,8 @@ namespace Renraro.Connector.Solnevik
             return $"Channel {channelName}, CommerceMethod {commerceMethod}: {message}";
         }
 
-        public ConnectorException(string channelName, CommerceMethod commerceMethod, string message) : base(buildMessage(channelName, commerceMethod, message)) { }
-        public ConnectorException(string channelName, CommerceMethod commerceMethod, string message, Exception innerException) : base(buildMessage(channelName, commerceMethod, message), innerException) { }
+        public ConnectorException(string channelName, CommerceMethod commerceMethod, string message) : base(buildMessage(channelName, commerceMethod, message)) { ChannelName = channelName; this.commerceMethod = commerceMethod; }
+        public ConnectorException(string channelName, CommerceMethod commerceMethod, string message, Exception innerException) : base(buildMessage(channelName, commerceMethod, message), innerException) { ChannelName = channelName; this.commerceMethod = commerceMethod; }
     }
 
     public class DocumentResourceException : ConnectorBaseException

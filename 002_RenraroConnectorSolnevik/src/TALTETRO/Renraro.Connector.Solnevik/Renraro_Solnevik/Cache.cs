@@ -44,18 +44,24 @@ namespace Renraro.Connector.Solnevik {
     }
 
     public List<string> GetChannelsFromMappings() {
-      var channels = ecMappings.GetChannels();
-      return channels;
+      using (locker.Read()) {
+        var channels = ecMappings.GetChannels();
+        return channels;
+      }
     }
 
     public List<string> GetChannelsFromSettings() {
-      var channels = ecSettings.GetChannels();
-      return channels;
+      using (locker.Read()) {
+        var channels = ecSettings.GetChannels();
+        return channels;
+      }
     }
 
     public void ClearForAllChannels() {
-      ecMappings.Clear();
-      ecSettings.Clear();
+      using (locker.Write()) {
+        ecMappings.Clear();
+        ecSettings.Clear();
+      }
     }
     #endregion
 
