@@ -222,11 +222,11 @@ namespace Renraro.Connector.Solnevik
             var productCount = 0;
             var imageCount = 0;
 
-            foreach (var channelDictionary in channelDictionary.Where(c => channelName == "*" || c.Key == channelName))
+            foreach (var channelEntry in channelDictionary.Where(c => channelName == "*" || c.Key == channelName))
             {
                 channelCount++;
-                productCount += channelDictionary.Value.Count();
-                imageCount += getSortedImageEntryListFromProductDictionary(channelDictionary.Value, productIdList).Count();
+                productCount += channelEntry.Value.Count();
+                imageCount += getSortedImageEntryListFromProductDictionary(channelEntry.Value, productIdList).Count();
             }
 
             // Settings:
@@ -244,10 +244,10 @@ namespace Renraro.Connector.Solnevik
                 new XComment(("  - Images:   " + imageCount.ToString().PadLeft(9)).PadRight(26, ' ')),
                 new XComment(" ======================== "));
 
-            foreach (var channelDictionary in channelDictionary.Where(c => channelName == "*" || c.Key == channelName).OrderBy(c => c.Key))
+            foreach (var channelEntry in channelDictionary.Where(c => channelName == "*" || c.Key == channelName).OrderBy(c => c.Key))
             {
-                var channel = channelDictionary.Key;
-                var productDictionary = channelDictionary.Value;
+                var channel = channelEntry.Key;
+                var productDictionary = channelEntry.Value;
                 var imageCacheEntries = getSortedImageEntryListFromProductDictionary(productDictionary, productIdList);
 
                 resultElement.Add(
@@ -305,9 +305,9 @@ namespace Renraro.Connector.Solnevik
             var xmlDocument = XmlBuilder.BuildEmptyResponse();
             var resultElement = xmlDocument.XPathSelectElement("/Response/Result");
 
-            foreach (var channelDictionary in channelDictionary.Where(c => channelName == "*" || c.Key == channelName))
+            foreach (var channelEntry in channelDictionary.Where(c => channelName == "*" || c.Key == channelName))
             {
-                var channel = channelDictionary.Key;
+                var channel = channelEntry.Key;
 
                 var channelElement = new XElement("Channel", new XAttribute("name", channel));
                 resultElement.Add(channelElement);
@@ -339,9 +339,9 @@ namespace Renraro.Connector.Solnevik
 
             var channelNamesEmpty = this.channelDictionary.Where(c => !c.Value.Any()).Select(c => c.Key).ToList();
 
-            foreach (var channelName2 in channelNamesEmpty)
+            foreach (var emptyChannelName in channelNamesEmpty)
             {
-                this.channelDictionary.Remove(channelName2);
+                this.channelDictionary.Remove(emptyChannelName);
             }
 
             return xmlDocument;

@@ -33,10 +33,10 @@ namespace Renraro.Connector.Solnevik
                 {
                     errorsElement.Add(createErrorElementFromException(innerException));
                 }
-                int hasRestExceptions = Math.Max(exceptions.Count() - 5, 0);
-                if (hasRestExceptions > 0)
+                int remainingExceptionCount = Math.Max(exceptions.Count() - 5, 0);
+                if (remainingExceptionCount > 0)
                 {
-                    errorsElement.Add(createErrorElementFromMessage(string.Format("... and {0} more...", hasRestExceptions)));
+                    errorsElement.Add(createErrorElementFromMessage(string.Format("... and {0} more...", remainingExceptionCount)));
                 }
             }
 

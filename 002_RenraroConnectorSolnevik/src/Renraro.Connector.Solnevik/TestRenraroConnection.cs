@@ -75,19 +75,19 @@ namespace Renraro.Connector.Solnevik
 			return ex == null;
 		}
 
-		private static void addDoing(List<string> messageList, string messsageToAdd)
+		private static void addDoing(List<string> messageList, string messageToAdd)
 		{
-			messageList.Add(messsageToAdd ?? "");
+			messageList.Add(messageToAdd ?? "");
 		}
 
-		private static void addResult(List<string> messageList, string messsageToAdd)
+		private static void addResult(List<string> messageList, string messageToAdd)
 		{
 			if (!messageList.Any())
 			{
 				addDoing(messageList, "Unknown Check");
 			}
 			int index = messageList.Count - 1;
-			messageList[index] = messageList[index] + ": " + messsageToAdd;
+			messageList[index] = messageList[index] + ": " + messageToAdd;
 		}
 		
 		private static void testRenraroWebService(string url, string user, string password)

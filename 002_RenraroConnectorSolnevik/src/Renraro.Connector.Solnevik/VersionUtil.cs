@@ -14,14 +14,14 @@ namespace Renraro.Connector.Solnevik
 			}
 		}
 		
-		public static Version VersionOfAssemblyAsString(Assembly assembly)
+		public static Version VersionOfAssembly(Assembly assembly)
 		{
 			return assembly.GetName().Version;
 		}
 		
 		private static Version version
 		{
-			get { return VersionOfAssemblyAsString(Assembly.GetExecutingAssembly()); }
+			get { return VersionOfAssembly(Assembly.GetExecutingAssembly()); }
 		}
 		
 		public static int CompareVersionStrings(string versionString1, string versionString2)

@@ -31,9 +31,9 @@ namespace Solnevik.Commerce.Renraro
 
             XDocument xDocument;
 
-            XDocument previousDataXml;
+            XDocument erpResult;
 
-            xDocument = Context.RenraroInterface.ExecuteRequest(operation, parameters, internalExecuteRequestMethod, solnevikFileSystem, out previousDataXml);
+            xDocument = Context.RenraroInterface.ExecuteRequest(operation, parameters, internalExecuteRequestMethod, solnevikFileSystem, out erpResult);
 
             if (xDocument != null)
             {

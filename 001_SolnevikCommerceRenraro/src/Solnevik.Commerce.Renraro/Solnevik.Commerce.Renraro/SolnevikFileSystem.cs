@@ -44,8 +44,8 @@ namespace Solnevik.Commerce.Renraro
 
         public void WriteXmlToFile(string fileName, XDocument xDocument)
         {
-            var document = getFullPath(fileName);
-            XDocumentUtil.SaveXDocumentToFile(xDocument, document);
+            var path = getFullPath(fileName);
+            XDocumentUtil.SaveXDocumentToFile(xDocument, path);
         }
 
         public XDocument LoadXmlFromFile(string fileName)

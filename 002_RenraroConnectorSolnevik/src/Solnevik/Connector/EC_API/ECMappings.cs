@@ -65,7 +65,7 @@ namespace Renraro.Connector.Solnevik
             channelDictionary.Clear();
         }
 
-        private bool isChannelInitializes(string channelName)
+        private bool isChannelInitialized(string channelName)
         { 
             bool isInitialized = channelDictionary.ContainsKey(channelName);
             return isInitialized;
@@ -73,7 +73,7 @@ namespace Renraro.Connector.Solnevik
 
         private List<ECMapping> getCloneOfECMappings(string channelName, ECEntity entity)
         {
-            if (!isChannelInitializes(channelName))
+            if (!isChannelInitialized(channelName))
             {
                 throw new ConnectorBaseException($"ECMappings not initialized before trying to read mappings for channel {channelName} and entity {entity}.");
             }
