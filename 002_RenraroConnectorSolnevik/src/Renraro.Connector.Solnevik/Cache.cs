@@ -31,8 +31,7 @@ namespace Renraro.Connector.Solnevik {
     }
     public void AddOrUpdateChannelDependentElement(CacheItemType cacheItemType, string channel, XDocument xDocument) {
       using (locker.Write()) {
-        var switchCacheItemType = cacheItemType;
-        switch (switchCacheItemType) {
+        switch (cacheItemType) {
           case CacheItemType.GetConfiguration:
             ecMappings.AddOrUpdateChannel(channel, xDocument);
             ecSettings.AddOrUpdateChannel(channel, xDocument);

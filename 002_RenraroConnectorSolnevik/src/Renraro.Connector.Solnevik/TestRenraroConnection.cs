@@ -173,8 +173,8 @@ namespace Renraro.Connector.Solnevik
 			List<string> imageUrlList;
 			List<string> fileUrlList;
 			RenraroQueryResultHelper.GetImageAndFileUrlsFromRenraroQueryResult(renraroQueryResult, out imageUrlList, out fileUrlList);
-			testAllServicesOk(imageUrlList, TestRenraroConnection.UrlKind.ImageServer);
-			testAllServicesOk(fileUrlList, TestRenraroConnection.UrlKind.FileServer);
+			testAllServicesOk(imageUrlList, UrlKind.ImageServer);
+			testAllServicesOk(fileUrlList, UrlKind.FileServer);
 		}
 
 		private enum UrlKind
@@ -183,14 +183,13 @@ namespace Renraro.Connector.Solnevik
 			FileServer
 		}
 
-		private static void testAllServicesOk(List<string> urlList, TestRenraroConnection.UrlKind urlKind)
+		private static void testAllServicesOk(List<string> urlList, UrlKind urlKind)
 		{
 			foreach (string url in urlList)
 			{
-				bool flag = testServerRequest(url);
-				if (!flag)
+				if (!testServerRequest(url))
 				{
-					if (urlKind == TestRenraroConnection.UrlKind.ImageServer)
+					if (urlKind == UrlKind.ImageServer)
 					{
 						throw new Exception($"{urlList.Count} Image Service(s)");
 					}

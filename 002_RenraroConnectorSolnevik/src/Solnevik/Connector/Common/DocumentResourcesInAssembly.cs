@@ -16,8 +16,8 @@ namespace Renraro.Connector.Solnevik
 
         public DocumentResourcesInAssembly()
         {
-            readXDocumentFromResources("Renraro.Connector.Solnevik.Resources.Engine", (fileName, xDocument) => { engineFileStorage.Add(fileName, xDocument); });
-            readXDocumentFromResources("Renraro.Connector.Solnevik.Resources.Utility", (fileName, xDocument) => { utilityFileStorage.Add(fileName, xDocument); });
+            readXDocumentFromResources(resourcePath + ".Engine", (fileName, xDocument) => { engineFileStorage.Add(fileName, xDocument); });
+            readXDocumentFromResources(resourcePath + ".Utility", (fileName, xDocument) => { utilityFileStorage.Add(fileName, xDocument); });
         }
 
         private static void readXDocumentFromResources(string pathInResource, Action<string, XDocument> callPerFileRead)
